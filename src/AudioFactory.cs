@@ -47,7 +47,7 @@ public class AudioFactory : MonoBehaviour {
 		instance.greenMove = Resources.Load("Sounds/Wind Move Loop") as AudioClip;
 		instance.blueMove = Resources.Load("Sounds/Hover Loop") as AudioClip;
 		instance.failMove = Resources.Load("Sounds/Failed Move") as AudioClip;
-		instance.successMove = Resources.Load("Sounds/Succesful Moe") as AudioClip;
+		instance.successMove = Resources.Load("Sounds/Succesful Move") as AudioClip;
 		instance.pressurePlate = Resources.Load("Sounds/Plate Step") as AudioClip;
 		instance.victory = Resources.Load("Sounds/Victory Sound") as AudioClip;
 

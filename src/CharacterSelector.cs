@@ -23,6 +23,8 @@ public class CharacterSelector : MonoBehaviour
 	void Start () 
 	{
 		currentCharacter = TileControl.Layers.None;
+		// a level left in the middle of a walk would else keep selection off
+		canSelect = true;
 	}
 	
 	void Update () 
