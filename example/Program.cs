@@ -116,7 +116,9 @@ public static class Program
 
 	static void MainMenu ()
 	{
-		Make("Main Camera", "MainCamera", new Vector3(0, 3, -10), null).AddComponent<CamRotateMainMenu>().gameObject.AddComponent<Camera>().pixelRect = new Rect(0, 0, Screen.width, Screen.height);
+		GameObject view = Make("Main Camera", "MainCamera", new Vector3(0, 3, -10), null);
+		view.AddComponent<Camera>().pixelRect = new Rect(0, 0, Screen.width, Screen.height);
+		view.AddComponent<CamRotateMainMenu>();
 		Make("Bot", "Untagged", new Vector3(-2, 1, 0), null).AddComponent<BotHover>();
 		Make("Bot", "Untagged", new Vector3(2, 2, 0), null).AddComponent<BotHover>();
 	}
