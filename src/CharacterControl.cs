@@ -140,7 +140,7 @@ public class CharacterControl : MonoBehaviour
 
 			// get the current mouse position and the current camera render area then check if the mouse
 			// is on that area
-			screenPos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			screenPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 			if(CameraControl.instance.currentCam == CameraControl.instance.All){
 				all = CameraControl.instance.All.pixelRect.Contains(screenPos);
 			}else

@@ -75,7 +75,7 @@ public class CharacterSelector : MonoBehaviour
 				}
 				else
 				{
-					Vector2 screenPos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+					Vector2 screenPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 					
 					ray = CameraControl.instance.currentCam.ScreenPointToRay( Input.mousePosition);
 					

@@ -22,6 +22,19 @@ public class TileTests : GameTest
 		Do("wait 0.1");
 		Assert.True(CharacterSelector.selectionBox.activeInHierarchy);
 		Assert.Equal(Tile(0, 0).transform.position, CharacterSelector.selectionBox.transform.position);
+
+		// in a split view with the cameras one above another, Blue's at the bottom
+		Do("press Change view");
+		CameraControl cameras = CameraControl.instance;
+		cameras.Red.pixelRect = new Rect(0, 400, 800, 200);
+		cameras.Green.pixelRect = new Rect(0, 200, 800, 200);
+		cameras.Blue.pixelRect = new Rect(0, 0, 800, 200);
+		Vector3 pixel = cameras.Blue.WorldToScreenPoint(new Vector3(12, 0.5f, 0));
+		Do(System.FormattableString.Invariant($"click {pixel.x} {pixel.y}"));
+		Assert.Equal(Blue, CharacterSelector.currentCharacter);
+		pixel = cameras.Blue.WorldToScreenPoint(new Vector3(12, 0.5f, 3));
+		Do(System.FormattableString.Invariant($"click {pixel.x} {pixel.y}"));
+		Assert.Equal("Blue", Tile(4, 1).occupier.name);
 	}
 
 	[Fact]
