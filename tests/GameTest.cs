@@ -39,10 +39,10 @@ public abstract class GameTest
 		return GameObject.FindGameObjectsWithTag("Player").Single(player => player.name == character).transform.position;
 	}
 
-	// a click on the top of a tile, where the main view shows it
-	protected static string Click(int x, int y)
+	// a click on the top of a tile, where the main view, or the one given, shows it
+	protected static string Click(int x, int y, Camera view = null)
 	{
-		Vector3 pixel = Camera.main.WorldToScreenPoint(new Vector3(x * 3, 0.5f, y * 3));
+		Vector3 pixel = (view ?? Camera.main).WorldToScreenPoint(new Vector3(x * 3, 0.5f, y * 3));
 		return Do(FormattableString.Invariant($"click {pixel.x} {pixel.y}"));
 	}
 

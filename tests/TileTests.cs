@@ -29,11 +29,9 @@ public class TileTests : GameTest
 		cameras.Red.pixelRect = new Rect(0, 400, 800, 200);
 		cameras.Green.pixelRect = new Rect(0, 200, 800, 200);
 		cameras.Blue.pixelRect = new Rect(0, 0, 800, 200);
-		Vector3 pixel = cameras.Blue.WorldToScreenPoint(new Vector3(12, 0.5f, 0));
-		Do(System.FormattableString.Invariant($"click {pixel.x} {pixel.y}"));
+		Click(4, 0, cameras.Blue);
 		Assert.Equal(Blue, CharacterSelector.currentCharacter);
-		pixel = cameras.Blue.WorldToScreenPoint(new Vector3(12, 0.5f, 3));
-		Do(System.FormattableString.Invariant($"click {pixel.x} {pixel.y}"));
+		Click(4, 1, cameras.Blue);
 		Assert.Equal("Blue", Tile(4, 1).occupier.name);
 	}
 
