@@ -125,9 +125,6 @@ public class CharacterControl : MonoBehaviour
 	{
 		Move();
 
-		//Put the mouse Position in the world
-		float mouseFromXAxis = Input.mousePosition.x / Screen.width;
-		
 		if (Input.GetMouseButtonDown(0)) 
 		{
 			Vector3 screenPos = Vector3.zero;
@@ -172,8 +169,6 @@ public class CharacterControl : MonoBehaviour
 	
 			if (Physics.Raycast(ray, out hit, 100f, tileMask)) 
 			{
-				screenPos = hit.point;
-				
 				GameObject tile = hit.collider.gameObject;
 				TileControl clickTile = tile.GetComponent<TileControl>();
 				TileControl lastTileControl = lastTile.GetComponent<TileControl>();
