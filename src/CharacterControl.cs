@@ -89,23 +89,21 @@ public class CharacterControl : MonoBehaviour
 
 	private void Move()
 	{
-		RaycastHit ray;
-		Vector3 hitPosition;
-		hitPosition = this.gameObject.transform.position;
-        if(Physics.Raycast(new Vector3(hitPosition.x,
+		RaycastHit hit;
+        if(Physics.Raycast(new Vector3(this.gameObject.transform.position.x,
                                             this.gameObject.transform.position.y + 1,
                                             this.gameObject.transform.position.z),
-            Vector3.down, out ray, 100, tileMask))
+            Vector3.down, out hit, 100, tileMask))
 		{
 			// On leaving a tile its siblings get their layers reset before the new tile is
 			// recorded.
-			if(lastTile != null && lastTile != ray.collider.gameObject)
+			if(lastTile != null && lastTile != hit.collider.gameObject)
 			{
 				lastTile.transform.parent.BroadcastMessage("ResetLayer");
 				lastTile.SendMessage("LeftLayer", CharacterColour, SendMessageOptions.DontRequireReceiver);
 			}
 			// set current
-			lastTile = ray.collider.gameObject;
+			lastTile = hit.collider.gameObject;
 			// setting to all
 			if(lastTile.GetComponent<TileControl>().CurrentLayer != TileControl.Layers.All)
 			{
