@@ -114,26 +114,26 @@ public class CharacterSelector : MonoBehaviour
 				// Both the layer mask and the "Tile" tag must match.
 				if (Physics.Raycast(ray, out hit, 100f, tileMask) && hit.collider.tag == "Tile") 
 				{	
-					GameObject selectedTile = null;
+					GameObject selectedCharacter = null;
 					if(hit.collider.gameObject.GetComponent<TileControl>())
 					{
 						// The character is found through the tile's occupier, not by hitting the
 						// character itself.
-						selectedTile = hit.collider.gameObject.GetComponent<TileControl>().occupier;
+						selectedCharacter = hit.collider.gameObject.GetComponent<TileControl>().occupier;
 					}
 					
-					if(selectedTile != null)
+					if(selectedCharacter != null)
 					{
 						
-						if(selectedTile.layer == LayerMask.NameToLayer("RedCharacter"))
+						if(selectedCharacter.layer == LayerMask.NameToLayer("RedCharacter"))
 						{
 							currentCharacter = TileControl.Layers.Red;
 						}
-						if(selectedTile.layer == LayerMask.NameToLayer("GreenCharacter"))
+						if(selectedCharacter.layer == LayerMask.NameToLayer("GreenCharacter"))
 						{
 							currentCharacter = TileControl.Layers.Green;
 						}
-						if(selectedTile.layer == LayerMask.NameToLayer("BlueCharacter"))
+						if(selectedCharacter.layer == LayerMask.NameToLayer("BlueCharacter"))
 						{
 							currentCharacter = TileControl.Layers.Blue;
 						}
