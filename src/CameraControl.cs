@@ -73,11 +73,11 @@ public class CameraControl : MonoBehaviour {
 		float fMinX = Mathf.Min (xPositions);
 		
 		// Midpoint of the extremes, e.g. x of 3, 9 and 21 gives (21 - 3) / 2 + 3 = 12.
-		float fXDis = ((fMaxX - fMinX) / 2) + fMinX;
-		float fZDis = (((fMaxZ - fMinZ) / 2) + fMinZ);
+		float fMidX = ((fMaxX - fMinX) / 2) + fMinX;
+		float fMidZ = (((fMaxZ - fMinZ) / 2) + fMinZ);
 		
 		// Height follows the red character only.
-		All.transform.position = new Vector3(fXDis - 30, redChar.transform.position.y + 45, fZDis - 30);
+		All.transform.position = new Vector3(fMidX - 30, redChar.transform.position.y + 45, fMidZ - 30);
 	}
 	
 	// used to change the camera to
